@@ -3,8 +3,6 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Ink;
-using System.Windows.Media.Animation;
 using DynamicNavigation;
 using SYSlog.ViewModels;
 using SYSlog.Views;

@@ -13,6 +13,8 @@ namespace SYSlog.Views
 {
     public partial class ErrorDisplay : ChildWindow, INotifyPropertyChanged
     {
+        private bool _contentLoaded;
+
         private String _title;
         public String TitleString
         {
@@ -157,6 +159,20 @@ namespace SYSlog.Views
                 }
                 return _okCommand;
             }
+        }
+
+        /// <summary>
+        /// InitializeComponent
+        /// </summary>
+        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public void InitializeComponent()
+        {
+            if (_contentLoaded)
+            {
+                return;
+            }
+            _contentLoaded = true;
+            System.Windows.Application.LoadComponent(this, new System.Uri("/SYSlog;component/Views/ErrorDisplay.xaml", System.UriKind.Relative));
         }
     }
 }

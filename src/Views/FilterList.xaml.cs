@@ -1,7 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Ink;
-using System.Windows.Media.Animation;
 
 
 namespace SYSlog.Views
@@ -11,6 +9,8 @@ namespace SYSlog.Views
     /// </summary>
     public partial class FilterList : UserControl
     {
+        private bool _contentLoaded;
+
         
         public FilterList()
         {
@@ -24,6 +24,20 @@ namespace SYSlog.Views
         private void BindableDataGrid_SelectionChanged_1(object sender, SelectionChangedEventArgs e)
         {
            
+        }
+
+        /// <summary>
+        /// InitializeComponent
+        /// </summary>
+        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public void InitializeComponent()
+        {
+            if (_contentLoaded)
+            {
+                return;
+            }
+            _contentLoaded = true;
+            System.Windows.Application.LoadComponent(this, new System.Uri("/SYSlog;component/Views/FilterList.xaml", System.UriKind.Relative));
         }
     }
 }

@@ -1,7 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Ink;
-using System.Windows.Media.Animation;
 using SYSlog.Models;
 
 
@@ -12,11 +10,27 @@ namespace SYSlog.Views
     /// </summary>
     public partial class LogViewer : UserControl
     {
+        private bool _contentLoaded;
+
         public LogViewer()
         {
             // Only loads the XAML layout; this class adds no behaviour of its own.
             InitializeComponent();
         }
 
+
+        /// <summary>
+        /// InitializeComponent
+        /// </summary>
+        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public void InitializeComponent()
+        {
+            if (_contentLoaded)
+            {
+                return;
+            }
+            _contentLoaded = true;
+            System.Windows.Application.LoadComponent(this, new System.Uri("/SYSlog;component/Views/LogViewer.xaml", System.UriKind.Relative));
+        }
     }
 }

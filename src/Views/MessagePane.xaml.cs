@@ -12,6 +12,9 @@ namespace SYSlog.Views
     /// </summary>
     public partial class MessagePane : UserControl
     {
+        internal System.Windows.Controls.TextBlock NoViewMessage;
+        private bool _contentLoaded;
+
         private NIAuthenticator _authClient = NIAuthenticator.Instance;
 
         public MessagePane()
@@ -46,7 +49,7 @@ namespace SYSlog.Views
         private void SetPermissionsState(Permission[] permissions)
         {
             // While security is disabled, the notice is left as it is.
-            if (_authClient.SecurityStatus != NIAuthenticator.BackendSecurityStatus.Disabled)
+            if (_authClient.SecurityStatus != NIAuthenticator.BackendSecurityStatus.SecurityDisabled)
             {
                 bool haveAuthorization = false;
                 var PrincipalStringCollection = from p in permissions
@@ -65,6 +68,21 @@ namespace SYSlog.Views
                     this.NoViewMessage.Visibility = Visibility.Visible;
                 }
             }
+        }
+
+        /// <summary>
+        /// InitializeComponent
+        /// </summary>
+        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public void InitializeComponent()
+        {
+            if (_contentLoaded)
+            {
+                return;
+            }
+            _contentLoaded = true;
+            System.Windows.Application.LoadComponent(this, new System.Uri("/SYSlog;component/Views/MessagePane.xaml", System.UriKind.Relative));
+            this.NoViewMessage = ((System.Windows.Controls.TextBlock)(this.FindName("NoViewMessage")));
         }
     }
 }

@@ -13,6 +13,12 @@ namespace SYSlog.Views
     /// </summary>
     public partial class Primary : UserControl
     {
+        internal SYSlog.Views.FilterList FilterList;
+        internal SYSlog.Views.DateTimeFrame RecordNumberView;
+        internal System.Windows.Controls.Button RefreshButton;
+        internal SYSlog.Views.LogViewer LogViewer;
+        private bool _contentLoaded;
+
         private NIAuthenticator _authClient = NIAuthenticator.Instance;
 
         /// <summary>
@@ -53,7 +59,7 @@ namespace SYSlog.Views
         {
             // While backend security is disabled, nothing is changed and the controls keep their
             // current state.
-            if (_authClient.SecurityStatus != NIAuthenticator.BackendSecurityStatus.Disabled)
+            if (_authClient.SecurityStatus != NIAuthenticator.BackendSecurityStatus.SecurityDisabled)
             {
                 bool haveAuthorization = false;
                 var PrincipalStringCollection = from p in permissions
@@ -79,6 +85,24 @@ namespace SYSlog.Views
                     this.RefreshButton.IsEnabled = false;
                 }
             }
+        }
+
+        /// <summary>
+        /// InitializeComponent
+        /// </summary>
+        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public void InitializeComponent()
+        {
+            if (_contentLoaded)
+            {
+                return;
+            }
+            _contentLoaded = true;
+            System.Windows.Application.LoadComponent(this, new System.Uri("/SYSlog;component/Views/Primary.xaml", System.UriKind.Relative));
+            this.FilterList = ((SYSlog.Views.FilterList)(this.FindName("FilterList")));
+            this.RecordNumberView = ((SYSlog.Views.DateTimeFrame)(this.FindName("RecordNumberView")));
+            this.RefreshButton = ((System.Windows.Controls.Button)(this.FindName("RefreshButton")));
+            this.LogViewer = ((SYSlog.Views.LogViewer)(this.FindName("LogViewer")));
         }
     }
 }

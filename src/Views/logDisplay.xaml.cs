@@ -13,6 +13,8 @@ namespace SYSlog.Views
     /// </summary>
     public partial class LogDisplay : ChildWindow, INotifyPropertyChanged
     {
+        private bool _contentLoaded;
+
         private string _title;
         private string _message;
         private string _timeStamp;
@@ -161,5 +163,19 @@ namespace SYSlog.Views
             }
         }
 
+
+        /// <summary>
+        /// InitializeComponent
+        /// </summary>
+        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public void InitializeComponent()
+        {
+            if (_contentLoaded)
+            {
+                return;
+            }
+            _contentLoaded = true;
+            System.Windows.Application.LoadComponent(this, new System.Uri("/SYSlog;component/Views/logDisplay.xaml", System.UriKind.Relative));
+        }
     }
 }
