@@ -22,11 +22,13 @@ namespace Host
 {
     public class Session : IDisposable
     {
-        private static readonly string[] Controls = { "FilterList", "RecordNumberView", "RefreshButton", "LogViewer" };
+        private static readonly string[] ControlNames = { "FilterList", "RecordNumberView", "RefreshButton", "LogViewer" };
 
         private readonly DeviceService _device;
         private readonly App _app;
         private readonly Primary _primary;
+        private readonly UIElement _notice;
+        private readonly MainViewModel _viewModel;
         private readonly Dispatcher _ui = Deployment.Current.Dispatcher;
 
         public Session(string folder, int port, params string[] permissions)
@@ -39,15 +41,11 @@ namespace Host
             _app.RaiseStartup();
             var page = (MainPage)_app.RootVisual;
             _primary = (Primary)page.FindName("PrimaryView");
-            Notice = (UIElement)((MessagePane)page.FindName("MessagePane")).FindName("NoViewMessage");
-            ViewModel = (MainViewModel)_primary.Resources["ViewModel"];
+            _notice = (UIElement)((MessagePane)page.FindName("MessagePane")).FindName("NoViewMessage");
+            _viewModel = (MainViewModel)_primary.Resources["ViewModel"];
             page.NavigateTo();
             _ui.RunUntilIdle();
         }
-
-        public MainViewModel ViewModel { get; private set; }
-
-        public UIElement Notice { get; private set; }
 
         public void Dispose()
         {
@@ -71,11 +69,11 @@ namespace Host
                     gesture = () =>
                     {
                         numberOfRecords.Value = value;
-                        ViewModel.Limit = Convert.ToInt32(numberOfRecords.Value); // the two-way binding
+                        _viewModel.Limit = Convert.ToInt32(numberOfRecords.Value); // the two-way binding
                     };
                     break;
                 case "refresh":
-                    gesture = () => ViewModel.RefreshEntryListCommand.Execute(null);
+                    gesture = () => _viewModel.RefreshEntryListCommand.Execute(null);
                     break;
                 case "check":
                 case "uncheck":
@@ -86,7 +84,7 @@ namespace Host
                     LogEntry entry = Entries().ElementAt(int.Parse(argument) - 1);
                     gesture = () =>
                     {
-                        ViewModel.SelectedEntry = entry;
+                        _viewModel.SelectedEntry = entry;
                         entry.DisplayLog.Execute(null);
                     };
                     break;
@@ -122,15 +120,15 @@ namespace Host
         public string Screen()
         {
             var screen = new StringBuilder();
-            screen.AppendLine("notice: " + (Notice.Visibility == Visibility.Visible ? StringLibrary.NoOneLoggedInOrPermissionsMissingError : "hidden"));
-            screen.AppendLine("enabled controls: " + string.Join(" ", Controls.Where(c => ((Control)_primary.FindName(c)).IsEnabled)));
-            screen.AppendLine("busy: " + (ViewModel.IsBusy ? "yes" : "no"));
+            screen.AppendLine("notice: " + (_notice.Visibility == Visibility.Visible ? StringLibrary.NoOneLoggedInOrPermissionsMissingError : "hidden"));
+            screen.AppendLine("enabled controls: " + string.Join(" ", ControlNames.Where(c => ((Control)_primary.FindName(c)).IsEnabled)));
+            screen.AppendLine("busy: " + (_viewModel.IsBusy ? "yes" : "no"));
             screen.AppendLine("logs:");
-            foreach (Log log in ViewModel.LogList)
+            foreach (Log log in _viewModel.LogList)
             {
                 screen.AppendLine("  [" + (log.Selected ? "x" : " ") + "] " + log.Name);
             }
-            screen.AppendLine("records: " + ViewModel.Limit);
+            screen.AppendLine("records: " + _viewModel.Limit);
             screen.AppendLine("entries:");
             int number = 1;
             foreach (LogEntry entry in Entries())
@@ -152,12 +150,12 @@ namespace Host
 
         private IEnumerable<LogEntry> Entries()
         {
-            return ViewModel.EntryList.Cast<LogEntry>();
+            return _viewModel.EntryList.Cast<LogEntry>();
         }
 
         private Log FindLog(string name)
         {
-            return ViewModel.LogList.Single(l => l.Name == name);
+            return _viewModel.LogList.Single(l => l.Name == name);
         }
 
         private static void Take(List<string> shown, string label, StringBuilder screen)

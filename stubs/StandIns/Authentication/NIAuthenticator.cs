@@ -31,7 +31,7 @@ namespace NationalInstruments.Security.Authentication.Client
 
         public Permission[] Permissions { get; private set; }
 
-        public BackendSecurityStatus SecurityStatus { get; private set; }
+        public BackendSecurityStatus SecurityStatus { get; }
 
         public event PermissionsChangedEventHandler PermissionsChanged;
 
