@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using Host;
+using NationalInstruments.Security.Authentication.Client;
 using Xunit;
 
 // The program's runtime, page and device are one of each per process, as in the browser.
@@ -36,7 +37,7 @@ namespace SYSlog.Tests
 
         private string Start(params string[] permissions)
         {
-            _session = new Session(_folder, 0, permissions);
+            _session = new Session(_folder, 0, NIAuthenticator.BackendSecurityStatus.SecurityEnabled, permissions);
             return _session.Screen();
         }
 
@@ -67,6 +68,13 @@ namespace SYSlog.Tests
         public void WithoutGetSyslogTheNoticeShowsTheControlsAreDisabledAndNoLogLoads()
         {
             Assert.Equal(Notice + "enabled controls: \nbusy: no\nlogs:\nrecords: 10\nentries:\n", Start("GetSystemInfo"));
+        }
+
+        [Fact]
+        public void WithSecurityDisabledTheLogsAndEntriesLoadWithoutPermission()
+        {
+            _session = new Session(_folder, 0, NIAuthenticator.BackendSecurityStatus.SecurityDisabled);
+            Assert.Contains("busy: no\nlogs:\n  [x] kernel\n  [x] system\nrecords: 10\nentries:\n  1. 2026-12-01 08:03:00", _session.Screen());
         }
 
         [Fact]
@@ -115,6 +123,12 @@ namespace SYSlog.Tests
             Console.SetIn(new StringReader(file + "\n"));
             Assert.EndsWith("\nmessage box: The log system has been downloaded.\n", Do("download system"));
             Assert.Equal(File.ReadAllText(Path.Combine(_folder, "system.log")), File.ReadAllText(file));
+            // A failed download shows its error, not the completed message.
+            File.Delete(Path.Combine(_folder, "kernel.log"));
+            Console.SetIn(new StringReader(file + "\n"));
+            string screen = Do("download kernel");
+            Assert.Contains("/download failed with HTTP status 404 (NotFound): No such log on the device | ", screen);
+            Assert.DoesNotContain("message box", screen);
         }
 
         [Fact]

@@ -84,6 +84,8 @@ namespace SYSlog.Tests
             Assert.Equal(new object[] { "b" }, grid.SelectedItemsList);
             grid.SelectedItems.Add("c");
             Assert.Equal(new object[] { "b", "c" }, grid.SelectedItemsList);
+            grid.SelectedItem = "d";
+            Assert.Equal(new object[] { "d" }, grid.SelectedItemsList);
         }
 
         [Fact]

@@ -26,8 +26,7 @@ namespace SYSlog.Controls
             SelectionChanged += (param0, param1) =>
             {
                 // With several rows selected the list is rebuilt to match SelectedItems. Otherwise
-                // the first entry is replaced by SelectedItem, which is null when nothing is
-                // selected.
+                // the list holds only SelectedItem, which is null when nothing is selected.
                 if (SelectedItems.Count > 1)
                 {
                     SelectedItemsList.Clear();
@@ -41,10 +40,7 @@ namespace SYSlog.Controls
                     // Any exception thrown while updating the list is swallowed.
                     try
                     {
-                        if (SelectedItemsList.Count > 0)
-                        {
-                            SelectedItemsList.RemoveAt(0);
-                        }
+                        SelectedItemsList.Clear();
                         SelectedItemsList.Add(SelectedItem);
                     }
                     catch (System.Exception)

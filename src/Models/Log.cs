@@ -29,7 +29,7 @@ namespace SYSlog.Models
             get { return _selected; }
             set { if (_selected!= value) {
                 _selected = value;
-                NotifyPropertyChanged("selected");
+                NotifyPropertyChanged("Selected");
                 }
             }
         }
@@ -101,8 +101,8 @@ namespace SYSlog.Models
             AsyncResult ar = new AsyncResult(state);
 
             
-            // The callback closes the file stream and clears the busy flag. A failure there is
-            // shown in an error window rather than thrown.
+            // The callback closes the file stream and clears the busy flag. A failed request, or a
+            // failure there, is shown in an error window rather than thrown.
             WSHTTP.GETRequestStream(_niAuth, new UriBuilder(_niAuth.Host + "/syslogWebService/log/" + LogID + "/" + "download").Uri,
                 respAr =>
                 {
@@ -110,6 +110,7 @@ namespace SYSlog.Models
                     {
                         sw.Close();
                         _busy.IsBusy = false;
+                        respAr.GetResult();
                         MessageBox.Show(string.Format(StringLibrary.LogDownloadCompletedMessage, Name));
                     }
                     catch (Exception e)

@@ -243,6 +243,11 @@ namespace SYSlog.ViewModels
                     IsBusy = false;
                 }
             }
+            // With security disabled, no permission is needed to load the logs.
+            else if (LogList.Count == 0)
+                beginGettingLogList();
+            else
+                IsBusy = false;
         }
         #endregion helpers
     }

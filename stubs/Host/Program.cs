@@ -1,6 +1,7 @@
 // Host program's start: dotnet run --project stubs/Host -- FOLDER [PORT]. Prints the screen, then
 // reads one gesture a line from standard input and prints the screen again after each.
 using System;
+using NationalInstruments.Security.Authentication.Client;
 
 namespace Host
 {
@@ -13,7 +14,7 @@ namespace Host
                 Console.Error.WriteLine("usage: Host FOLDER [PORT]");
                 return 2;
             }
-            using (var session = new Session(args[0], args.Length > 1 ? int.Parse(args[1]) : 0, "GetSyslog"))
+            using (var session = new Session(args[0], args.Length > 1 ? int.Parse(args[1]) : 0, NIAuthenticator.BackendSecurityStatus.SecurityEnabled, "GetSyslog"))
             {
                 Console.Write(session.Screen());
                 string line;

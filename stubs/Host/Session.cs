@@ -31,10 +31,10 @@ namespace Host
         private readonly MainViewModel _viewModel;
         private readonly Dispatcher _ui = Deployment.Current.Dispatcher;
 
-        public Session(string folder, int port, params string[] permissions)
+        public Session(string folder, int port, NIAuthenticator.BackendSecurityStatus security, params string[] permissions)
         {
             _device = new DeviceService(folder, port);
-            NIAuthenticator.Instance = new NIAuthenticator(_device.Address);
+            NIAuthenticator.Instance = new NIAuthenticator(_device.Address) { SecurityStatus = security };
             NIAuthenticator.Instance.SignIn(permissions);
             ChildWindow.OpenWindows.Clear();
             _app = new App();
