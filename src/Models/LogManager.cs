@@ -75,13 +75,12 @@ namespace SYSlog.Models
                                                  _niAuth));
                             }
                             ar.SetSuccess(logs);
-                            callback(ar);
                         }
                         catch (System.Exception e)
                         {
                             ar.SetError(e);
-                            callback(ar);
                         }
+                        callback(ar);
                     }, null);
             }
             catch (Exception e)
