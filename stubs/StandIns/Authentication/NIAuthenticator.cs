@@ -1,6 +1,7 @@
 // Stand-in for the authentication client, NationalInstruments.Security.Authentication.Client. It
 // signs in no one against a server: the host signs a user in with the permissions it names, and
-// out again, and sets whether the backend's security is enabled. Web requests hand on to .NET's own HttpWebRequest, with no credentials added.
+// out again, and sets whether the backend's security is enabled. Web requests hand on to .NET's
+// own HttpWebRequest, with no credentials added.
 using System;
 using System.Linq;
 using System.Net;
