@@ -23,7 +23,7 @@ namespace SYSlog.Controls
         {
             SelectedItemsList = new ObservableCollection<object>();
             // Mirrors the grid's selection into SelectedItemsList, which can be bound.
-            SelectionChanged += (param0, param1) =>
+            SelectionChanged += (sender, e) =>
             {
                 // With several rows selected the list is rebuilt to match SelectedItems. Otherwise
                 // the list holds only SelectedItem, which is null when nothing is selected.

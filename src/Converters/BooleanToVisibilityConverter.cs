@@ -8,7 +8,7 @@ namespace SYSlog.Converters
     public class BooleanToVisibilityConverter : IValueConverter
     {
         public object Convert(object value, System.Type targetType,
-            object arameter, System.Globalization.CultureInfo culture)
+            object parameter, System.Globalization.CultureInfo culture)
         {
             // Only a boxed true gives Visible. False, null or a non-bool value collapses.
             return value as bool? == true ? Visibility.Visible : Visibility.Collapsed;

@@ -49,8 +49,8 @@ namespace SYSlog.Models {
 
         void ShowLog()
         {
-            LogDisplay SwitcherWin = new LogDisplay(this);
-            SwitcherWin.Show();
+            LogDisplay logDisplay = new LogDisplay(this);
+            logDisplay.Show();
         }
 
         public ICommand DisplayLog

@@ -49,7 +49,7 @@ namespace SYSlog.Models
         /// The callback is called exactly once, with either the log list or the error. Errors
         /// raised while sending the request land in the same result.
         /// </summary>
-        public void GetLogs(NIAuthenticator _niAuth, AsyncResultCallback<Collection<Log>> callback, object state)
+        public void GetLogs(NIAuthenticator niAuth, AsyncResultCallback<Collection<Log>> callback, object state)
         {
             AsyncResult<Collection<Log>> ar = new AsyncResult<Collection<Log>>(null, state);
             Collection<Log> logs = new Collection<Log>();
@@ -57,8 +57,8 @@ namespace SYSlog.Models
             try
             {
 
-                WSHTTP.GETRequest(_niAuth,
-                    new UriBuilder(_niAuth.Host) { Path = "/syslogWebService/log" }.Uri,
+                WSHTTP.GETRequest(niAuth,
+                    new UriBuilder(niAuth.Host) { Path = "/syslogWebService/log" }.Uri,
                     respAr =>
                     {
                         try
@@ -72,7 +72,7 @@ namespace SYSlog.Models
                             {
                                 logs.Add(new Log((string)result.Element("Name"),
                                                  (string)result.Element("URI"),
-                                                 _niAuth));
+                                                 niAuth));
                             }
                             ar.SetSuccess(logs);
                         }
@@ -94,7 +94,7 @@ namespace SYSlog.Models
         /// Requests up to limit entries from every selected log at once. When all requests end, the
         /// entries are copied into EntryList and the callback is called once.
         /// </summary>
-        public void GetEntries(NIAuthenticator _niAuth, int limit, AsyncResultCallback callback, object state)
+        public void GetEntries(NIAuthenticator niAuth, int limit, AsyncResultCallback callback, object state)
         {
             AsyncResult ar = new AsyncResult(state);
             CultureInfo provider = CultureInfo.InvariantCulture;
@@ -140,8 +140,8 @@ namespace SYSlog.Models
                         counter.BeginTask();
                         try
                         {
-                            WSHTTP.GETRequest(_niAuth,
-                                new UriBuilder(_niAuth.Host + "/syslogWebService/log/" + l.LogID + "?" + "limit=" + limit).Uri,
+                            WSHTTP.GETRequest(niAuth,
+                                new UriBuilder(niAuth.Host + "/syslogWebService/log/" + l.LogID + "?" + "limit=" + limit).Uri,
                                 respAr =>
                                 {
                                     try

@@ -208,10 +208,10 @@ namespace SYSlog.ViewModels
             if (_niAuth.SecurityStatus != NIAuthenticator.BackendSecurityStatus.SecurityDisabled)
             {
                 IsBusy = true;
-                var f_names = permissions.Select(p => p.Name);
+                var permissionNames = permissions.Select(p => p.Name);
 
                 // The permission name is matched case-insensitively.
-                if (f_names.Contains("GetSyslog", StringComparer.InvariantCultureIgnoreCase))
+                if (permissionNames.Contains("GetSyslog", StringComparer.InvariantCultureIgnoreCase))
                 {
                     try
                     {

@@ -62,11 +62,11 @@ namespace SYSlog.Views
             if (_authClient.SecurityStatus != NIAuthenticator.BackendSecurityStatus.SecurityDisabled)
             {
                 bool haveAuthorization = false;
-                var PrincipalStringCollection = from p in permissions
-                                                select p.Name;
+                var permissionNames = from p in permissions
+                                      select p.Name;
 
                 // Determines whether the collection contains the "GetSyslog" permission.
-                haveAuthorization = PrincipalStringCollection.Contains("GetSyslog", StringComparer.InvariantCultureIgnoreCase);
+                haveAuthorization = permissionNames.Contains("GetSyslog", StringComparer.InvariantCultureIgnoreCase);
 
                 // If true, then the permission "GetSyslog" is available.
                 if (haveAuthorization)
