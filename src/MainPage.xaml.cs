@@ -35,13 +35,11 @@ namespace SYSlog
         {
             base.OnNavigatedTo(e);
 
-            Primary MyPrimaryView = (Primary)this.FindName("PrimaryView");
-            MessagePane MyMessagePane = (MessagePane)this.FindName("MessagePane");
             // The view model is the "ViewModel" resource of the PrimaryView element. The cast
             // throws if that resource is missing or is not a MainViewModel. Init runs after the
             // base handler, on every navigation to this page, not only the first.
-            MainViewModel MyMainViewModel = (MainViewModel)((FrameworkElement)MyPrimaryView) .Resources["ViewModel"];
-            MyMainViewModel.Init();
+            MainViewModel viewModel = (MainViewModel)PrimaryView.Resources["ViewModel"];
+            viewModel.Init();
         }
 
         protected override void OnNavigatedFrom(System.Windows.Navigation.NavigationEventArgs e)

@@ -98,9 +98,6 @@ namespace SYSlog.Models
         /// </summary>
         public void StreamLog(Stream sw, object state)
         {
-            AsyncResult ar = new AsyncResult(state);
-
-            
             // The callback closes the file stream and clears the busy flag. A failed request, or a
             // failure there, is shown in an error window rather than thrown.
             WSHTTP.GETRequestStream(_niAuth, new UriBuilder(_niAuth.Host + "/syslogWebService/log/" + LogID + "/" + "download").Uri,

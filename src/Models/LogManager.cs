@@ -85,7 +85,7 @@ namespace SYSlog.Models
             }
             catch (Exception e)
             {
-                ((AsyncResult<Collection<Log>>)ar).SetError(e);
+                ar.SetError(e);
                 callback(ar);
             }
         }
@@ -130,7 +130,6 @@ namespace SYSlog.Models
 
             try
             {
-                int i = 0;
                 foreach (Log l in LogList)
                 {
                     if (l.Selected == true)
@@ -178,7 +177,6 @@ namespace SYSlog.Models
                                         counter.EndTask();
                                     }
                                 }, null);
-                            i++;
                         }
                         catch (System.Exception e)
                         {

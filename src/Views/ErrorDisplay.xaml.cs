@@ -137,8 +137,7 @@ namespace SYSlog.Views
         public event PropertyChangedEventHandler PropertyChanged;
         private void OnPropertyChanged(string propertyName)
         {
-            var ev = PropertyChanged;
-            if (ev != null)
+            if (PropertyChanged != null)
                 PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
         }
 
